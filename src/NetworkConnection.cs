@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NetworkConnection : MonoBehaviour
+{
+    public NetworkConnection()
+    {
+    }
+}
