@@ -1,0 +1,7 @@
+// Stand-in for the imported camera image effect Transition: its work is rendering, which the Unity
+// stand-in does not do, so it is a plain MonoBehaviour that the scripts switch on and off.
+using UnityEngine;
+
+public class Transition : MonoBehaviour
+{
+}

@@ -1,0 +1,38 @@
+// Stand-in for UnityEngine.SceneManagement and AsyncOperation: scenes are built by the builders that
+// the host registers, and loads take effect at the end of the frame.
+using UnityEngine.Host;
+
+namespace UnityEngine
+{
+    public class AsyncOperation
+    {
+        public bool isDone { get; internal set; }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            Engine.QueueLoad(sceneName, false);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return Engine.QueueLoad(sceneName, false);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            return Engine.QueueLoad(sceneName, mode == LoadSceneMode.Additive);
+        }
+    }
+}
