@@ -1,6 +1,5 @@
 using UnityEngine;
 using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
 
 /// <summary>
 /// Persists across scenes and keeps one interstitial loaded at a time, requesting a new one after

@@ -76,8 +76,9 @@ public class GlobalScript : MonoBehaviour
         if (score() > PlayerPrefs.GetInt("LastHighScore"))
         {
             TextHighScoreObject.SetActive(true);
-            // This prefixes "NEW " on every call where the score beats the stored record.
-            text_high_score.text = "NEW " + text_high_score.text;
+            // Prefixes "NEW " once, however many deaths of the run beat the stored record.
+            if (!text_high_score.text.StartsWith("NEW "))
+                text_high_score.text = "NEW " + text_high_score.text;
 
             text_high_score.color = new Color(255f/255f, 0f/255f, 255f/255f);
             high_score.color      = new Color(255f/255f, 0f/255f, 255f/255f);

@@ -6,10 +6,10 @@ public class SaveObj : MonoBehaviour
     public GameData savegame;
 
     public static SaveObj Instance { get; private set; }
-    public void Start()
+    public void Awake()
     {
         // Keeps the save object alive across scene loads. Other scripts look it up by the name
-        // "SaveGameObject".
+        // "SaveGameObject"; the save is read in Awake because time_achievement reads it in its own.
         DontDestroyOnLoad(this.gameObject);
         savegame = new GameData(IO_StateEnum.Local);
     }

@@ -36,6 +36,7 @@ public class jump : MonoBehaviour
     GameObject MainCamera;
     GameObject savegame;
     public GameObject dust;
+    Achievement achv_jump;
 
     public void Start()
     {
@@ -51,6 +52,8 @@ public class jump : MonoBehaviour
 
         // Double jump raises the limit to 2; CanJumpMore compares jump_state_number against it.
         jump_limit = savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.DoubleJump) == true ? 2 : 1;
+
+        achv_jump = GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().SetIncrementalAchievement(AchievementCollection.JumpAchievement, savegame.GetComponent<SaveObj>().savegame.NumberOfJumps());
     }
 
     private void init_lift_variables()
@@ -181,6 +184,11 @@ public class jump : MonoBehaviour
         anim.SetBool("isLifting", true);
 
         FindObjectOfType<AudioManager>().Play("jump_start");
+
+        // Counted in memory on every jump; the next SaveData stores it.
+        savegame.GetComponent<SaveObj>().savegame.IncreaseNumberOfJumps();
+        if (achv_jump.mask() != AchievementCollection.VanillaNULL.mask())
+            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().CheckIncrementalAchievement(ref achv_jump, ref AchievementCollection.JumpAchievement, savegame.GetComponent<SaveObj>().savegame.NumberOfJumps());
     }
 
     public bool CanJumpMore()
