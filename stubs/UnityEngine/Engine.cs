@@ -17,6 +17,7 @@ namespace UnityEngine.Host
         {
             public string scene;
             public bool additive;
+            public int frames_left;
             public AsyncOperation operation;
         }
 
@@ -28,6 +29,9 @@ namespace UnityEngine.Host
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static int wake_suppressed;
+
+        /// <summary>How long an asynchronous scene load takes.</summary>
+        public const float async_load_seconds = 1.0f;
 
         /// <summary>Where audio lines and the screen listing go.</summary>
         public static TextWriter Out = Console.Out;
@@ -66,7 +70,7 @@ namespace UnityEngine.Host
         /// <summary>Loads a scene at once, as the editor opens one.</summary>
         public static void LoadScene(string name)
         {
-            QueueLoad(name, false);
+            QueueLoad(name, false, false);
             ProcessLoads();
         }
 
@@ -457,21 +461,24 @@ namespace UnityEngine.Host
                 go.kept = true;
         }
 
-        internal static AsyncOperation QueueLoad(string scene, bool additive)
+        internal static AsyncOperation QueueLoad(string scene, bool additive, bool async)
         {
             if (!scenes.ContainsKey(scene))
             {
                 Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings.");
                 return null;
             }
-            var load = new PendingLoad { scene = scene, additive = additive, operation = new AsyncOperation() };
+            int frames = async ? (int)Math.Round(async_load_seconds / Time.frame_length) : 0;
+            var load = new PendingLoad { scene = scene, additive = additive, frames_left = frames, operation = new AsyncOperation() };
             pending_loads.Add(load);
             return load.operation;
         }
 
         static void ProcessLoads()
         {
-            while (pending_loads.Count > 0)
+            foreach (PendingLoad waiting in pending_loads)
+                waiting.frames_left--;
+            while (pending_loads.Count > 0 && pending_loads[0].frames_left <= 0)
             {
                 PendingLoad load = pending_loads[0];
                 pending_loads.RemoveAt(0);
@@ -502,6 +509,7 @@ namespace UnityEngine.Host
             foreach (var pair in pairs)
                 CopyFields(pair.Key, pair.Value, map);
             created.Clear();
+            copy.name = source.name + "(Clone)";
             if (position.HasValue)
                 copy.transform.position = position.Value;
             Wake(copy);

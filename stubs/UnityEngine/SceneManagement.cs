@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.SceneManagement and AsyncOperation: scenes are built by the builders that
-// the host registers, and loads take effect at the end of the frame.
+// the host registers, and loads take effect at the end of the frame, an asynchronous one after a second of loading.
 using UnityEngine.Host;
 
 namespace UnityEngine
@@ -22,17 +22,17 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(string sceneName)
         {
-            Engine.QueueLoad(sceneName, false);
+            Engine.QueueLoad(sceneName, false, false);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return Engine.QueueLoad(sceneName, false);
+            return Engine.QueueLoad(sceneName, false, true);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            return Engine.QueueLoad(sceneName, mode == LoadSceneMode.Additive);
+            return Engine.QueueLoad(sceneName, mode == LoadSceneMode.Additive, true);
         }
     }
 }

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Host;
+using Xunit;
+
+// The stand-in keeps static state, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The example's game in a fresh engine, with its own temporary save folder and captured output.
+/// </summary>
+public sealed class Game : IDisposable
+{
+    public readonly string folder = Directory.CreateTempSubdirectory("game-test").FullName;
+    readonly StringWriter output = new StringWriter();
+
+    public Game()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
+        Environment.SetEnvironmentVariable("UNITY_APP_VERSION", null);
+        Engine.Reset();
+        Engine.Out = output;
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Engine.Out = Console.Out;
+        Directory.Delete(folder, true);
+    }
+
+    /// <summary>Changes the save file before the game reads it.</summary>
+    public void Seed(Action<SerializedData> change)
+    {
+        var data = new GameData(IO_StateEnum.Local);
+        change(data.FileData());
+        data.SaveData();
+    }
+
+    public void Start(bool microphone = true) { Scenes.Start(microphone); }
+
+    /// <summary>Starts, lets the splash hand over and taps through the intro to the menu.</summary>
+    public void Menu()
+    {
+        Start();
+        Wait(5);
+        Engine.Tap();
+        Wait(2);
+    }
+
+    /// <summary>From the menu's Play into the first fraction of a second of a run.</summary>
+    public void Play()
+    {
+        Menu();
+        Click("Play");
+        Wait(2.5f);
+    }
+
+    /// <summary>A second start of the program on the same save folder.</summary>
+    public void Restart()
+    {
+        Engine.Reset();
+        Engine.Out = output;
+        Start();
+    }
+
+    public void Wait(float seconds) { Engine.Wait(seconds); }
+    public void Click(string name) { Assert.True(Engine.Click(name), "no clickable button " + name); }
+    public string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+    public bool Shown(string name) { return GameObject.Find(name) != null; }
+    public GameData Save { get { return GameObject.Find("SaveGameObject").GetComponent<SaveObj>().savegame; } }
+    public bool Has(object medal) { return Save.IsAchievementUnlocked((dynamic)medal); }
+    public string Output { get { return output.ToString(); } }
+    public T Camera<T>() where T : class { return GameObject.Find("Main Camera").GetComponent<T>(); }
+}
