@@ -22,8 +22,8 @@ public static class SplashScene
             Effect("insert_coin", 1.0f), Effect("shutdown", 1.5f), Effect("jump_start", 0.3f),
             Effect("jump_end", 0.2f), Effect("death", 1.0f), Track("main_menu", 48.0f, true)
         };
-        manager.soundtrack = new[] { Track("gameplay_1", 95.0f, false), Track("gameplay_2", 110.0f, false) };
-        manager.noir_soundtrack = new[] { Track("noir_1", 100.0f, false), Track("noir_2", 90.0f, false) };
+        manager.soundtrack = new[] { Track("gameplay_1", 30.0f, false), Track("gameplay_2", 36.0f, false) };
+        manager.noir_soundtrack = new[] { Track("noir_1", 32.0f, false), Track("noir_2", 34.0f, false) };
         Build.Obj("RenderSettings", audio).AddComponent<RenderSettings>().target_fps = 60;
         Build.Obj("fps_real_time", audio).AddComponent<fps_real_time>();
 
