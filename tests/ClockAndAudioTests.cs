@@ -1,0 +1,113 @@
+using System;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+public class ClockAndAudioTests
+{
+    /// <summary>Runs the game in a fixed-offset time zone whose local hour is the one given.</summary>
+    static void AtLocalHour(int hour, Action run)
+    {
+        string saved = Environment.GetEnvironmentVariable("TZ");
+        int offset = ((hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
+        if (offset > 14)
+            offset -= 24;
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset));
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Assert.Equal(hour, DateTime.Now.Hour);
+            run();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", saved);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
+    [Fact]
+    public void TimeOfDayMedalsAreAwardedInsideTheirWindowOrScheduledForIt()
+    {
+        AtLocalHour(6, () =>
+        {
+            using var game = new Game();
+            game.Start();
+            game.Wait(0.1f);
+            Assert.True(game.Has(BasicAchievement.PlayInMorning));
+            Assert.False(game.Has(BasicAchievement.PlayAtNight));
+        });
+        AtLocalHour(21, () =>
+        {
+            using var game = new Game();
+            game.Start();
+            game.Wait(0.1f);
+            Assert.False(game.Has(BasicAchievement.PlayAtNight));
+            double seconds = (DateTime.Today.AddHours(22) - DateTime.Now).TotalSeconds;
+            Time.timeScale = 100.0f;
+            game.Wait((float)(seconds / 100.0) - 0.5f);
+            Assert.False(game.Has(BasicAchievement.PlayAtNight));
+            game.Wait(1.0f);
+            Assert.True(game.Has(BasicAchievement.PlayAtNight));
+            Assert.False(game.Has(BasicAchievement.PlayInMorning));
+            Assert.False(game.Has(BasicAchievement.PlayAt_0420_PM));
+        });
+    }
+
+    [Fact]
+    public void MenuLoopRepeatsAndGameplayTracksFadeInAfterItAndMoveOn()
+    {
+        using var game = new Game();
+        game.Menu();
+        int plays = Count(game.Output, "audio: play main_menu");
+        game.Wait(45);
+        Assert.Equal(plays + 1, Count(game.Output, "audio: play main_menu"));
+
+        game.Click("Play");
+        game.Wait(2.5f);
+        AudioSource track = Playing(game);
+        Assert.True(track.volume < 0.1f);
+        game.Wait(3.1f);
+        Assert.InRange(track.volume, 0.6f, 0.62f);
+        string first = track.clip.name;
+        Assert.StartsWith("gameplay_", first);
+        game.Camera<GlobalScript>().switch_collision();
+        game.Wait(30);
+        Assert.NotEqual(first, Playing(game).clip.name);
+    }
+
+    [Fact]
+    public void NoirTracksPlayUnderNoirAndNothingSoundsWhenSwitchedOff()
+    {
+        using var game = new Game();
+        game.Seed(d => { d.mods_settings = (ushort)ModsEnum.Noir; d.player_settings = (ushort)(SettingsEnum.Music | SettingsEnum.SFX); });
+        game.Menu();
+        game.Click("Play");
+        game.Wait(2.5f);
+        Assert.DoesNotContain("audio: play", game.Output);
+        Assert.True(game.Camera<NoirBlood>().enabled);
+
+        game.Save.SetPlayerSettings(SettingsEnum.Music);
+        UnityEngine.Object.FindObjectOfType<AudioManager>().PlayLoop("Gameplay");
+        Assert.StartsWith("noir_", Playing(game).clip.name);
+        UnityEngine.Object.FindObjectOfType<AudioManager>().Play("button");
+        Assert.DoesNotContain("audio: play button", game.Output);
+    }
+
+    static AudioSource Playing(Game game)
+    {
+        AudioManager manager = UnityEngine.Object.FindObjectOfType<AudioManager>();
+        foreach (Sound track in manager.soundtrack)
+            if (track.source.isPlaying)
+                return track.source;
+        foreach (Sound track in manager.noir_soundtrack)
+            if (track.source.isPlaying)
+                return track.source;
+        return null;
+    }
+
+    static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
+}
