@@ -309,8 +309,7 @@ namespace UnityEngine.Host
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a.gameObject == b.gameObject)
                         continue;
-                    Vector2 amin = a.Min, amax = a.Max, bmin = b.Min, bmax = b.Max;
-                    if (amin.x < bmax.x && amax.x > bmin.x && amin.y < bmax.y && amax.y > bmin.y)
+                    if (Overlap(a, b))
                         now.Add((a, b));
                 }
 
@@ -321,6 +320,15 @@ namespace UnityEngine.Host
                     SendCollision(pair.Item2.gameObject, pair.Item1.gameObject);
                 }
             touching = now;
+        }
+
+        static bool Overlap(Collider2D a, Collider2D b)
+        {
+            a.Box(out Vector2 amin, out Vector2 amax);
+            b.Box(out Vector2 bmin, out Vector2 bmax);
+            Vector2 pa = a.transform.position, pb = b.transform.position;
+            return pa.x + amin.x < pb.x + bmax.x && pa.x + amax.x > pb.x + bmin.x &&
+                   pa.y + amin.y < pb.y + bmax.y && pa.y + amax.y > pb.y + bmin.y;
         }
 
         static void SendCollision(GameObject receiver, GameObject other)

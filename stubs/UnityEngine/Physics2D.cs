@@ -6,41 +6,35 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        internal virtual Vector2 Min { get { return transform.position; } }
-        internal virtual Vector2 Max { get { return transform.position; } }
+        /// <summary>The box around the collider, relative to its object's position.</summary>
+        internal virtual void Box(out Vector2 min, out Vector2 max)
+        {
+            min = max = new Vector2(0, 0);
+        }
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
 
-        internal override Vector2 Min { get { Vector2 p = transform.position; return new Vector2(p.x - size.x / 2, p.y - size.y / 2); } }
-        internal override Vector2 Max { get { Vector2 p = transform.position; return new Vector2(p.x + size.x / 2, p.y + size.y / 2); } }
+        internal override void Box(out Vector2 min, out Vector2 max)
+        {
+            min = new Vector2(-size.x / 2, -size.y / 2);
+            max = new Vector2(size.x / 2, size.y / 2);
+        }
     }
 
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
 
-        internal override Vector2 Min
+        internal override void Box(out Vector2 min, out Vector2 max)
         {
-            get
+            min = max = points.Length == 0 ? new Vector2(0, 0) : points[0];
+            foreach (Vector2 q in points)
             {
-                Vector2 p = transform.position;
-                float x = float.MaxValue, y = float.MaxValue;
-                foreach (Vector2 q in points) { x = Math.Min(x, q.x); y = Math.Min(y, q.y); }
-                return points.Length == 0 ? p : new Vector2(p.x + x, p.y + y);
-            }
-        }
-
-        internal override Vector2 Max
-        {
-            get
-            {
-                Vector2 p = transform.position;
-                float x = float.MinValue, y = float.MinValue;
-                foreach (Vector2 q in points) { x = Math.Max(x, q.x); y = Math.Max(y, q.y); }
-                return points.Length == 0 ? p : new Vector2(p.x + x, p.y + y);
+                min = new Vector2(Math.Min(min.x, q.x), Math.Min(min.y, q.y));
+                max = new Vector2(Math.Max(max.x, q.x), Math.Max(max.y, q.y));
             }
         }
     }
