@@ -31,13 +31,13 @@ namespace UnityEngine.Host
         static int wake_suppressed;
 
         /// <summary>How long an asynchronous scene load takes.</summary>
-        public const float async_load_seconds = 1.0f;
+        internal const float async_load_seconds = 1.0f;
 
         /// <summary>Where audio lines and the screen listing go.</summary>
         public static TextWriter Out = Console.Out;
         public static int Frame { get; private set; }
         public static double GameTime { get; private set; }
-        public static bool QuitRequested { get; set; }
+        public static bool QuitRequested { get; internal set; }
 
         /// <summary>Forgets every object, scene, timer, input and setting read so far.</summary>
         public static void Reset()

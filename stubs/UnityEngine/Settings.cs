@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public const float frame_length = 0.02f;
+        internal const float frame_length = 0.02f;
 
         public static float timeScale { get; set; } = 1.0f;
         public static float deltaTime { get { return frame_length * timeScale; } }
