@@ -27,7 +27,10 @@ public class StartupTests
         Assert.Equal(1, PlayerPrefs.GetInt("LoadedApplication"));
 
         game.Wait(2);
-        Engine_Tap_And_Play(game);
+        UnityEngine.Host.Engine.Tap();
+        game.Wait(2);
+        game.Click("Play");
+        game.Wait(2.5f);
         Assert.True(game.Shown("Player"));
         foreach (string name in persistent)
             Assert.True(game.Shown(name), name);
@@ -36,14 +39,6 @@ public class StartupTests
         game.Restart();
         game.Wait(0.1f);
         Assert.Equal(2, PlayerPrefs.GetInt("LoadedApplication"));
-    }
-
-    static void Engine_Tap_And_Play(Game game)
-    {
-        UnityEngine.Host.Engine.Tap();
-        game.Wait(2);
-        game.Click("Play");
-        game.Wait(2.5f);
     }
 
     [Fact]
