@@ -15,6 +15,8 @@ public sealed class Game : IDisposable
 {
     public readonly string folder = Directory.CreateTempSubdirectory("game-test").FullName;
     readonly StringWriter output = new StringWriter();
+    readonly StringWriter errors = new StringWriter();
+    static readonly TextWriter standard_error = Console.Error;
 
     public Game()
     {
@@ -22,12 +24,14 @@ public sealed class Game : IDisposable
         Environment.SetEnvironmentVariable("UNITY_APP_VERSION", null);
         Engine.Reset();
         Engine.Out = output;
+        Console.SetError(errors);
     }
 
     public void Dispose()
     {
         Engine.Reset();
         Engine.Out = Console.Out;
+        Console.SetError(standard_error);
         Directory.Delete(folder, true);
     }
 
@@ -73,5 +77,12 @@ public sealed class Game : IDisposable
     public GameData Save { get { return GameObject.Find("SaveGameObject").GetComponent<SaveObj>().savegame; } }
     public bool Has(object medal) { return Save.IsAchievementUnlocked((dynamic)medal); }
     public string Output { get { return output.ToString(); } }
+    /// <summary>Exceptions the engine caught in a script, as it logs them to standard error.</summary>
+    public void NoException()
+    {
+        string log = errors.ToString();
+        int at = log.IndexOf("exception in ");
+        Assert.True(at < 0, at < 0 ? "" : log.Substring(at, Math.Min(300, log.Length - at)));
+    }
     public T Camera<T>() where T : class { return GameObject.Find("Main Camera").GetComponent<T>(); }
 }

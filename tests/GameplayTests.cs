@@ -327,6 +327,19 @@ public class GameplayTests
     }
 
     [Fact]
+    public void NothingCollidesWhileTheDeathMenuHoldsTheGame()
+    {
+        using var game = new Game();
+        game.Play();
+        Die(game);
+        int heard = game.Output.Length;
+        GameObject barrier = Spawn(GameObject.Find("ObstacleGenerator").GetComponent<ObstacleGenerator>().prepreke[1]);
+        game.Wait(0.1f);
+        Assert.DoesNotContain("audio: play death", game.Output.Substring(heard));
+        Assert.True(barrier != null);
+    }
+
+    [Fact]
     public void AdContinuesTheRunWhenItClosesAndHidesTheButtonWhenNoneIsReady()
     {
         using var game = new Game();

@@ -183,6 +183,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void ReloadedSplashKeepsTheFirstAudioManagerAndLogsNoException()
+    {
+        using var game = new Game();
+        game.Menu();
+        AudioManager first = UnityEngine.Object.FindObjectOfType<AudioManager>();
+        game.Click("Settings");
+        game.Click("DeleteProgress");
+        game.Click("Yes");
+        game.Wait(1.1f);
+        Assert.True(game.Shown("SplashLogo"));
+        Assert.Same(first, UnityEngine.Object.FindObjectOfType<AudioManager>());
+        game.NoException();
+    }
+
+    [Fact]
     public void CodesOpenOnlyForDevelopersUnlockTheirMedalsAndRefuseOthers()
     {
         using var game = new Game();

@@ -1,5 +1,6 @@
 // The host driver of the Unity stand-in: it keeps the live objects, runs the frame loop (Awake,
-// Start, FixedUpdate, Update, 2D physics, invokes, coroutines, fades, then destroys and scene loads),
+// Start, FixedUpdate, Update, 2D physics (neither FixedUpdate nor physics at timeScale 0), invokes,
+// coroutines, fades, then destroys, scene loads and the destroys that the loaded scenes' Awakes made),
 // builds scenes through the builders that the host registers, and takes the example's commands.
 using System;
 using System.Collections.Generic;
@@ -214,7 +215,8 @@ namespace UnityEngine.Host
                 if (Runs(b))
                     Call(b, "Update");
 
-            Physics();
+            if (Time.timeScale > 0)
+                Physics();
             RunInvokes();
             RunCoroutines();
 
@@ -225,13 +227,20 @@ namespace UnityEngine.Host
             Input.touches = 0;
             Input.keys_down.Clear();
 
+            DestroyDue();
+            ProcessLoads();
+            DestroyDue();
+        }
+
+        /// <summary>Carries out the destroys whose delay has run out, such as one made in an Awake.</summary>
+        static void DestroyDue()
+        {
             for (int i = 0; i < pending_destroys.Count; i++)
                 if (pending_destroys[i].Value <= GameTime + 1e-6)
                 {
                     DestroyNow(pending_destroys[i].Key);
                     pending_destroys.RemoveAt(i--);
                 }
-            ProcessLoads();
         }
 
         static List<Behaviour> LiveBehaviours()
