@@ -341,11 +341,11 @@ public class Settings : MonoBehaviour
     {
         int i;
         // Loops 65 times over a 64-bit value; after 64 shifts the mask is zero, so the last pass
-        // adds nothing. Each set bit maps to achievement start_index + i, so the indices must stay
-        // inside AchievementCollection.achievement.
+        // adds nothing. Each set bit maps to achievement start_index + i; bits past the end of
+        // AchievementCollection.achievement are skipped.
         for (i = 0; i <= 64; i++)
         {
-            if ((cheatcode & 1) != 0)
+            if ((cheatcode & 1) != 0 && start_index + i < AchievementCollection.achievement.Length)
             {
                 GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement(AchievementCollection.achievement[start_index + i]);
             }

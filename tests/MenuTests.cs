@@ -229,6 +229,29 @@ public class MenuTests
     }
 
     [Fact]
+    public void CodesSkipBitsPastTheCatalogueAndClearTheKeypad()
+    {
+        using var game = new Game();
+        game.Menu();
+        game.Save.SetAchievementUnlocked(IndieAchievement.DeveloperOptions);
+        game.Click("Settings");
+        game.Click("Codes");
+        foreach (char key in "4216")
+            game.Click("Key" + key);
+        game.Click("Enter");
+        Assert.Equal("CODE#", game.Text("CodeText"));
+        Assert.Equal(1U, game.Save.NumberOfUnlockedAchievements());
+        foreach (char key in "4221")
+            game.Click("Key" + key);
+        game.Click("Enter");
+        Assert.Equal("CODE#", game.Text("CodeText"));
+        Assert.True(game.Save.IsAchievementUnlocked(AchievementCollection.achievement[42]));
+        Assert.True(game.Save.IsAchievementUnlocked(AchievementCollection.achievement[44]));
+        Assert.Equal(3U, game.Save.NumberOfUnlockedAchievements());
+        game.NoException();
+    }
+
+    [Fact]
     public void SevenLogoTapsOnTheMenuEarnDeveloperThenTapsToggleTheInfo()
     {
         using var game = new Game();
