@@ -71,8 +71,8 @@ public class AudioManager : MonoBehaviour
 
     public void PlayLoop(string name)
     {
-        scene = name;
         if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.background)) { return; }
+        scene = name;
         // Counts calls since the last StopLoop; only the first one starts a track, so scene
         // reloads don't restart music.
         ++already_playing;

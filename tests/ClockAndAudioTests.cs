@@ -94,6 +94,17 @@ public class ClockAndAudioTests
         Assert.DoesNotContain("audio: play button", game.Output);
     }
 
+    [Fact]
+    public void MusicOffRunsWithNoTrackAndNoException()
+    {
+        using var game = new Game();
+        game.Seed(d => d.player_settings = (ushort)SettingsEnum.Music);
+        game.Play();
+        game.Wait(3);
+        Assert.Null(Playing(game));
+        game.NoException();
+    }
+
     static AudioSource Playing(Game game)
     {
         AudioManager manager = UnityEngine.Object.FindObjectOfType<AudioManager>();
