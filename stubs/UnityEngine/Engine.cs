@@ -308,7 +308,7 @@ namespace UnityEngine.Host
         {
             var colliders = new List<Collider2D>();
             foreach (Behaviour b in LiveBehaviours())
-                if (b is Collider2D c && b.enabled && b.gameObject.activeInHierarchy)
+                if (b is Collider2D c && Active(b))
                     colliders.Add(c);
 
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -431,10 +431,8 @@ namespace UnityEngine.Host
         internal static T FindOfType<T>() where T : Object
         {
             foreach (GameObject go in objects)
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is T found && !c.destroyed)
-                            return found;
+                if (!go.destroyed && go.activeInHierarchy && go.GetComponent<T>() is T found)
+                    return found;
             return null;
         }
 

@@ -28,8 +28,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        internal override bool IsDestroyed { get { return destroyed; } }
-
         public T GetComponent<T>() where T : class
         {
             foreach (Component c in components)
