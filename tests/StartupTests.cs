@@ -53,5 +53,6 @@ public class StartupTests
         Assert.True(audio == Object.FindObjectOfType<AudioManager>());
         Assert.True(handler == AchievementHandler.instance);
         Assert.True(GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>() == handler);
+        game.NoException();
     }
 }

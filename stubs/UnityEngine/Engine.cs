@@ -73,6 +73,7 @@ namespace UnityEngine.Host
         {
             QueueLoad(name, false, false);
             ProcessLoads();
+            DestroyDue();
         }
 
         /// <summary>Takes a prefab out of the scene: it is neither found, updated nor woken.</summary>
