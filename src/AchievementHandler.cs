@@ -109,9 +109,8 @@ public class AchievementHandler : MonoBehaviour
                 GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement(achv);
                 //Move on to the next incremental achievement, or null after the last one
                 int index = System.Array.IndexOf(incAchv, achv);
-                // The chain length is fixed at 3: after index 2 the goal becomes VanillaNULL,
-                // whatever incAchv.Length is.
-                achv = ++index < 3 ? incAchv[index] : AchievementCollection.VanillaNULL;
+                // After the chain's last entry the goal becomes VanillaNULL.
+                achv = ++index < incAchv.Length ? incAchv[index] : AchievementCollection.VanillaNULL;
             }
         }
 

@@ -34,6 +34,12 @@ public class MedalRuleTests
         Assert.True(goal == AchievementCollection.VanillaNULL);
         Assert.True(game.Has(VanillaAchievement.HighScore_2500));
         Assert.Equal("NULL", handler.SetIncrementalAchievement(AchievementCollection.HighScoreAchievement, 0U).title());
+
+        Achievement[] pair = { AchievementCollection.JumpAchievement[0], AchievementCollection.JumpAchievement[1] };
+        goal = pair[1];
+        handler.CheckIncrementalAchievement(ref goal, ref pair, 1000U);
+        Assert.True(goal == AchievementCollection.VanillaNULL);
+        Assert.True(game.Has(VanillaAchievement.Jump_1000));
     }
 
     [Fact]
