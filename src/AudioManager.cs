@@ -118,8 +118,7 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a random track other than the current one; with one track in the array the loop never
-    /// ends.
+    /// Picks a random track other than the current one; with one track in the array it replays it.
     /// </summary>
     private void NextTrack()
     {
@@ -133,7 +132,7 @@ public class AudioManager : MonoBehaviour
             do
             {
                 index = UnityEngine.Random.Range(0, noir_soundtrack.Length);
-            } while (track.name == noir_soundtrack[index].name);
+            } while (noir_soundtrack.Length > 1 && track.name == noir_soundtrack[index].name);
             track = new Sound(noir_soundtrack[index]);
         }
         else
@@ -141,7 +140,7 @@ public class AudioManager : MonoBehaviour
             do
             {
                 index = UnityEngine.Random.Range(0, soundtrack.Length);
-            } while (track.name == soundtrack[index].name);
+            } while (soundtrack.Length > 1 && track.name == soundtrack[index].name);
             track = new Sound(soundtrack[index]);
         }
 

@@ -74,6 +74,14 @@ public class ClockAndAudioTests
         game.Camera<GlobalScript>().switch_collision();
         game.Wait(30);
         Assert.NotEqual(first, Playing(game).clip.name);
+
+        AudioManager manager = UnityEngine.Object.FindObjectOfType<AudioManager>();
+        Sound only = Array.Find(manager.soundtrack, track => track.source.isPlaying);
+        manager.soundtrack = new[] { only };
+        plays = Count(game.Output, "audio: play " + only.name);
+        Assert.True(System.Threading.Tasks.Task.Run(() => game.Wait(40)).Wait(20000), "a one-track soundtrack hangs");
+        Assert.Equal(plays + 1, Count(game.Output, "audio: play " + only.name));
+        Assert.Equal(only.name, Playing(game).clip.name);
     }
 
     [Fact]
