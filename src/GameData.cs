@@ -40,7 +40,7 @@ public class GameData
             // The binder lets the stream construct only SerializedData. Any other type in the file
             // throws SerializationException instead of being loaded.
             bformatter.Binder               = new SerializedDataBinder();
-            Stream              stream      = new FileStream(Application.persistentDataPath + filename, FileMode.Open);
+            using Stream        stream      = new FileStream(Application.persistentDataPath + filename, FileMode.Open);
             gamedata                        = bformatter.Deserialize(stream) as SerializedData;
 
             stream.Close();
@@ -136,16 +136,19 @@ public class GameData
     }
 
     /// <summary>
-    /// Compares the two records field by field through SerializedData's operator.
+    /// Compares the two records field by field through SerializedData's operator; null equals
+    /// only null.
     /// </summary>
     public static bool operator == (GameData gd1, GameData gd2)
     {
+        if (ReferenceEquals(gd1, null) || ReferenceEquals(gd2, null))
+            return ReferenceEquals(gd1, gd2);
         return gd1.gamedata == gd2.gamedata;
     }
 
     public static bool operator != (GameData gd1, GameData gd2)
     {
-        return gd1.gamedata != gd2.gamedata;
+        return !(gd1 == gd2);
     }
 
     /// <summary>

@@ -22,6 +22,8 @@ public class SaveTests
         Assert.Equal(1U, again.NumberOfUnlockedAchievements());
         Assert.Equal(0U, again.HighScore());
         Assert.False(again == save);
+        Assert.False(save == null);
+        Assert.True(save != null);
         save.SaveData();
         Assert.True(new GameData(IO_StateEnum.Local) == save);
         Assert.True(save.SizeInBytes() > 0);
