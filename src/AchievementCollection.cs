@@ -19,7 +19,7 @@ public class AchievementCollection
         new Achievement("STOPWATCH",
                         "Some would say it's a waste of time, unlike our Hero. Heros run, they don't waste time, they waste foes.",
                         VanillaAchievement.Time_15,
-                        10*60),
+                        15*60),
         new Achievement("HOURGLASS",
                         "All the time wasted to stand where we stand, the point of no return. At this point, our Hero has more foes to waste.",
                         VanillaAchievement.Time_30,

@@ -51,8 +51,8 @@ public class Achievements : MonoBehaviour
     public void Start ()
     {
         page_number = 1;
-        // div + 1 for creating 1 more pay in case that there is more than 6 achievements for the page
-        achievement_number = (int)(AchievementCollection.achievement.Length/6f) + 1;
+        // Rounded up, so a last page that is not full still gets its own page
+        achievement_number = (AchievementCollection.achievement.Length + 5) / 6;
 
         // access the list of achievemetns and for every page set all 6 cards availabe achievements
         ListAchievementsForCurrentPage();

@@ -46,7 +46,8 @@ public class BlowMe : MonoBehaviour
     }
     void FixedUpdate()
     {
-        if (unlocked) { return; }
+        // With no microphone the clip stays null until the scene reloads.
+        if (unlocked || audioSource.clip == null) { return; }
         currentUpdateTime += Time.deltaTime;
         if (currentUpdateTime >= updateStep)
         {

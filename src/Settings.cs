@@ -193,8 +193,7 @@ public class Settings : MonoBehaviour
     public void CloseDeleteProgressPanel()
     {
         FindObjectOfType<AudioManager>().Play("button");
-        // While active_delete_action is set, the No button cannot close the panel; it is only ever
-        // set to false here.
+        // While active_delete_action is set, the No button cannot close the panel.
         if (active_delete_action)
             return;
 
@@ -204,6 +203,10 @@ public class Settings : MonoBehaviour
     public void DeleteProgress()
     {
         FindObjectOfType<AudioManager>().Play("button");
+        // Set until the scene reloads, so a second Yes schedules nothing more.
+        if (active_delete_action)
+            return;
+        active_delete_action = true;
 
         // PlayerPrefs values are set before the save data is erased, so they outlive the deletion
         // and are read on the next main menu start to restore Prestige and AlphaTester.

@@ -69,7 +69,7 @@ public class TouchAnywhere : MonoBehaviour
         // skipped and the logo is moved straight to its raised place.
         if (PlayerPrefs.GetInt("StartedMainMenu", 0) > 1)
         {
-            logo.transform.Translate(Vector3.up * 1.75f);
+            logo.transform.Translate(Vector3.up * 1.514f);
             meni.SetActive(true);
             this.enabled = false;
             return;
@@ -215,7 +215,7 @@ public class TouchAnywhere : MonoBehaviour
     void Raise()
     {
         // The step shrinks each tick: multiplier goes from 3.5 to 0 in about 88 ticks, so the logo
-        // rises by about 1.54 units in all.
+        // rises by about 1.51 units in all.
         multiplier -= 0.04f;
 
         if (multiplier > 0)

@@ -42,13 +42,14 @@ public class CoinGenerator : MonoBehaviour
     void Update()
     {
         // One removal per frame, returning right after it so the list is not changed
-        // mid-iteration.
+        // mid-iteration. A collected coin is already destroyed and only leaves the list.
         foreach (var item in instantiated_coins)
         {
-            if (item == null) { return; }
+            if (item == null) { instantiated_coins.Remove(item); return; }
             if (item.transform.position.x < -15.5f)
             {
                 instantiated_coins.Remove(item);
+                Destroy(item);
                 return;
             }
         }

@@ -24,8 +24,9 @@ public class lamp_flashing : MonoBehaviour
 
     private void init_flash()
     {
-        // Both draws must match on 2, 3 or 4: 3 of 25 pairs, a 12% chance per check.
-        if (UnityEngine.Random.Range(0, 5) == UnityEngine.Random.Range(2, 7))
+        // Both draws must match on 2, 3 or 4: 3 of 25 pairs, a 12% chance per check, and no
+        // flicker may be running.
+        if (!IsInvoking("flash") && UnityEngine.Random.Range(0, 5) == UnityEngine.Random.Range(2, 7))
         {
             call = 0;
             Invoke("flash", 0.0f);

@@ -203,7 +203,7 @@ public class GameplayTests
     public void RestartFromTheDeathMenuAddsPlayTimeAndReloadsTheRunOnce()
     {
         using var game = new Game();
-        game.Seed(d => d.ingame_time = 599);
+        game.Seed(d => d.ingame_time = 899);
         game.Play();
         game.Wait(1.0f);
         Die(game);
@@ -211,7 +211,7 @@ public class GameplayTests
         game.Click("Restart");
         game.Click("DeathQuit");
         Assert.True(game.Camera<Transition>().enabled);
-        Assert.Equal(600U, game.Save.IngameTime());
+        Assert.Equal(900U, game.Save.IngameTime());
         Assert.True(game.Has(VanillaAchievement.Time_15));
         Assert.False(game.Has(IndieAchievement.AwayFromKeyboard));
         game.Wait(1.3f);

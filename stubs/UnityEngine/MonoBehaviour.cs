@@ -47,6 +47,11 @@ namespace UnityEngine
             invokes.Clear();
         }
 
+        public bool IsInvoking(string methodName)
+        {
+            return invokes.Exists(i => i.method == methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             // Runs to its first yield at once, as Unity does.
