@@ -71,7 +71,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayLoop(string name)
     {
-        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.background)) { return; }
+        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.Music)) { return; }
         scene = name;
         // Counts calls since the last StopLoop; only the first one starts a track, so scene
         // reloads don't restart music.
@@ -87,7 +87,7 @@ public class AudioManager : MonoBehaviour
         {//Play internal gameplay soundtrack
             // Seeded from the clock so the first track differs between runs.
             UnityEngine.Random.InitState((int)System.DateTime.Now.Ticks);
-            if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.noir_music))
+            if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Noir))
             {
                 // Copies share the same AudioSource, so changing the copy's source volume also
                 // changes the stored source.
@@ -122,12 +122,12 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     private void NextTrack()
     {
-        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.background)) { return; }
+        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.Music)) { return; }
         last_track_name = track.name;
         UnityEngine.Random.InitState((int)System.DateTime.Now.Ticks);
         int index;
 
-        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.noir_music))
+        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Noir))
         {
             do
             {
@@ -163,7 +163,7 @@ public class AudioManager : MonoBehaviour
 
     public void Play(string name)
     {
-        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.sound_effects)) { return; }
+        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.SFX)) { return; }
         Sound s = Array.Find(sounds, sounds => sounds.name == name);
         s.source.Play();
     }

@@ -60,7 +60,7 @@ public class MainScriptWrapper : MonoBehaviour
         if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Noir))
             MainCamera.GetComponent<NoirBlood>().enabled = true;
 
-        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.Scanlines))
+        if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.VFX))
         {
             MainCamera.GetComponent<ScanlinesEffect>().enabled = false;
             MainCamera.GetComponent<ChromaticAberration>().enabled = false;

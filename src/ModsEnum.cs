@@ -7,12 +7,5 @@ public enum ModsEnum : ushort
     ExtraLife = 2,
     Noir = 4,
     Jump = 8,
-    StartScore = 16,
-
-    // Other names the scripts use for the same bits
-    Low_Gravity_Moon = Mode,
-    MoreBlood = Noir,
-    noir_music = Noir,
-    DoubleJump = Jump,
-    START_FROM_500 = StartScore
+    StartScore = 16
 }

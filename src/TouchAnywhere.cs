@@ -40,7 +40,7 @@ public class TouchAnywhere : MonoBehaviour
 
         savegame = GameObject.Find("SaveGameObject");
 
-        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.MoreBlood))
+        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Noir))
             MainCamera.GetComponent<NoirBlood>().enabled = true;
 
         if (!savegame.GetComponent<SaveObj>().savegame.PlayerSettings(SettingsEnum.VFX))

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Swaps sun and skyline sprites between day and night looks depending on the Low_Gravity_Moon mod.
+/// Swaps sun and skyline sprites between day and night looks depending on the Mode modifier.
 /// </summary>
 public class background_mode : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class background_mode : MonoBehaviour
     }
     private string SunBackground()
     {
-        if (!savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Low_Gravity_Moon))
+        if (!savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Mode))
         {
             return "sun";
         }
@@ -33,10 +33,10 @@ public class background_mode : MonoBehaviour
     public void UpdateMode()
     {
         // Glow and stars are shown only in the moon look.
-        sun_glow.SetActive(savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Low_Gravity_Moon));
+        sun_glow.SetActive(savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Mode));
         foreach (GameObject item in stars)
         {
-            item.SetActive(savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Low_Gravity_Moon));
+            item.SetActive(savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Mode));
         }
 
         // Sprite paths are built as "Background/<sun|moon>_background" etc., so each asset must

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Jump physics: a decaying lift then accelerating fall, with a second jump when the double-jump
-/// mod is unlocked.
+/// Jump physics: a decaying lift then accelerating fall, with a third jump when the Jump modifier
+/// is on.
 /// </summary>
 public class jump : MonoBehaviour
 {
@@ -50,8 +50,8 @@ public class jump : MonoBehaviour
 
         dust.SetActive(false);
 
-        // Double jump raises the limit to 2; CanJumpMore compares jump_state_number against it.
-        jump_limit = savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.DoubleJump) == true ? 2 : 1;
+        // The Jump modifier raises the limit to 2; CanJumpMore compares jump_state_number against it.
+        jump_limit = savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.Jump) == true ? 2 : 1;
 
         achv_jump = GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().SetIncrementalAchievement(AchievementCollection.JumpAchievement, savegame.GetComponent<SaveObj>().savegame.NumberOfJumps());
     }

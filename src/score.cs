@@ -12,7 +12,7 @@ public class score : MonoBehaviour
         MainCamera = GameObject.Find("Main Camera");
         savegame = GameObject.Find("SaveGameObject");
         xscore = 0.0f;
-        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.START_FROM_500))
+        if (savegame.GetComponent<SaveObj>().savegame.ModsSettings(ModsEnum.StartScore))
         {
             xscore = 500.0f;
         }

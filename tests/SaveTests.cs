@@ -50,9 +50,9 @@ public class SaveTests
         Assert.False(save.ModsSettings(ModsEnum.Noir));
         save.SetPlayerSettings(SettingsEnum.SFX);
         save.SetModsSettings(ModsEnum.Noir);
-        Assert.False(save.PlayerSettings(SettingsEnum.sound_effects));
-        Assert.True(save.PlayerSettings(SettingsEnum.background));
-        Assert.True(save.ModsSettings(ModsEnum.MoreBlood));
+        Assert.False(save.PlayerSettings(SettingsEnum.SFX));
+        Assert.True(save.PlayerSettings(SettingsEnum.Music));
+        Assert.True(save.ModsSettings(ModsEnum.Noir));
         save.SetPlayerSettings(SettingsEnum.SFX);
         Assert.True(save.PlayerSettings(SettingsEnum.SFX));
         Assert.Equal((ushort)ModsEnum.Noir, save.ModsSettings());
