@@ -168,7 +168,7 @@ public class GameData
     {
         // Reads the opposite way to ModsSettings: true while the bit is clear. A new save has
         // every bit clear, so each player setting reads true until it is toggled once.
-        return ((int)(gamedata.player_settings & (ushort)state) == 0);
+        return ((gamedata.player_settings & (ushort)state) == 0);
     }
     /// <summary>
     /// Setting a player settings flag
@@ -188,7 +188,7 @@ public class GameData
     public bool ModsSettings(ModsEnum state)
     {
         // True while the bit is set.
-        return ((int)(gamedata.mods_settings & (ushort)state) != 0);
+        return ((gamedata.mods_settings & (ushort)state) != 0);
     }
     /// <summary>
     /// Setting a mods settings flag
@@ -258,9 +258,9 @@ public class GameData
     /// <returns></returns>
     public bool IsAchievementUnlocked(Achievement achv)
     {
-        // The dynamic cast chooses the overload at run time from the actual type mask() returns,
+        // mask() is dynamic, so the overload is chosen at run time from the flag's actual type,
         // which needs Microsoft.CSharp. A type with no matching overload throws at run time.
-        return IsAchievementUnlocked((dynamic)achv.mask());
+        return IsAchievementUnlocked(achv.mask());
     }
     /// <summary>
     /// Setting achievement as an unlocked
@@ -269,7 +269,7 @@ public class GameData
     public void SetAchievementUnlocked(Achievement achv)
     {
         // Dispatched at run time the same way as IsAchievementUnlocked above.
-        SetAchievementUnlocked((dynamic)achv.mask());
+        SetAchievementUnlocked(achv.mask());
     }
     /// <summary>
     /// Getting information if achievement is already unlocked

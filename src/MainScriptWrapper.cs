@@ -223,8 +223,8 @@ public class MainScriptWrapper : MonoBehaviour
         AchievementHandler.GetComponent<AchievementHandler>().AddAchievement(IndieAchievement.BlueScreenOfDeath);
         savegame.GetComponent<SaveObj>().savegame.SaveData();
 
-        bsod_canvas = Instantiate(bsod_prefab) as GameObject;
-        bsod_canvas.GetComponent<Canvas>().worldCamera = GameObject.Find("Main Camera").GetComponent<Camera>() as Camera;
+        bsod_canvas = Instantiate(bsod_prefab);
+        bsod_canvas.GetComponent<Canvas>().worldCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         MainCamera.GetComponent<GlobalScript>().set_player_dead();
 
         FindObjectOfType<AudioManager>().StopLoop("Gameplay");

@@ -35,7 +35,7 @@ public class ObstacleGenerator : MonoBehaviour {
         {            
             instanciranePrepreke.Add(
             Instantiate(prepreke[RANDOM], new Vector3(11,
-                                                prepreke[RANDOM].GetComponent<BoxCollider2D>().size.y / 2 - 3.85f, 0), transform.rotation) as GameObject
+                                                prepreke[RANDOM].GetComponent<BoxCollider2D>().size.y / 2 - 3.85f, 0), transform.rotation)
             );
 
             if (savegame.GetComponent<SaveObj>().savegame.IsAchievementUnlocked(IndieAchievement.FirstTrashcan) == false)

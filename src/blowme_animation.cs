@@ -29,7 +29,7 @@ public class blowme_animation : MonoBehaviour
     void FixedUpdate()
     {
         // Sine phase step per physics tick gives a small side-to-side sway.
-        x += (float)0.2f;
+        x += 0.2f;
         //Animate cartridge
         if (MainCamera.GetComponent<BlowMe>().unlocked)
         {
@@ -43,6 +43,6 @@ public class blowme_animation : MonoBehaviour
     }
     void CartridgeFloat(Vector2 direct)
     {
-        cartridge.transform.Translate(direct * (float)0.01f);
+        cartridge.transform.Translate(direct * 0.01f);
     }
 }

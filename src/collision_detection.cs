@@ -28,12 +28,12 @@ public class collision_detection : MonoBehaviour
         else if (collision.gameObject.tag == "first_trashcan")
         {
             // These achievement obstacles also kill the player, like normal obstacles.
-            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement((object)IndieAchievement.FirstTrashcan);
+            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement(IndieAchievement.FirstTrashcan);
             death_parameters(collision);
         }
         else if (collision.gameObject.tag == "cake")
         {
-            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement((object)IndieAchievement.CakeIsALie);
+            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement(IndieAchievement.CakeIsALie);
             death_parameters(collision);
         }
         //Check if collided with a coin

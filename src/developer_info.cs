@@ -59,7 +59,7 @@ public class developer_info : MonoBehaviour {
         // retry.
         if (count == 7)
         {
-            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement((object)IndieAchievement.DeveloperOptions);
+            GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().AddAchievement(IndieAchievement.DeveloperOptions);
         }
     }
 
