@@ -22,7 +22,7 @@ public class BuildingsGenerator : MonoBehaviour
         int i = Random.Range(0, building.Length);
         // Spawns only after 2 s of gameplay and while close_fun_used is false; otherwise it checks
         // again in 1.75 s.
-        if (!MainCamera.GetComponent<GlobalScript>().close_fun_used && MainCamera.GetComponent<GlobalScript>().gameplay_timer() > 02.0f)
+        if (!MainCamera.GetComponent<GlobalScript>().close_fun_used && MainCamera.GetComponent<GlobalScript>().gameplay_timer() > 2.0f)
         {
             //Instantiate & start movement                           
             init_buildings.Add(Instantiate(building[i], new Vector3(20f, 0.575f, 0f), transform.rotation));

@@ -22,7 +22,7 @@ public class CoinGenerator : MonoBehaviour
     }
     private void GenerateCoin()
     {
-        if (!MainCamera.GetComponent<GlobalScript>().close_fun_used && MainCamera.GetComponent<GlobalScript>().gameplay_timer() > 02.0f)
+        if (!MainCamera.GetComponent<GlobalScript>().close_fun_used && MainCamera.GetComponent<GlobalScript>().gameplay_timer() > 2.0f)
         {
             //Instantiate coin with random position
             instantiated_coins.Add(Instantiate(coin_prefab, new Vector3(11f, (coin_prefab.GetComponent<BoxCollider2D>().size.y / 2.0f) - Random.Range(1.75f,3.0f), 0f), transform.rotation));

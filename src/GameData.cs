@@ -521,16 +521,14 @@ public class GameData
     /// </summary>
     public void SetLoginDate()
     {
-        DateTime        temp;
-        temp            = new DateTime();
         // Local device time, so the day boundary for streaks follows the device's clock and time
         // zone.
-        temp            = DateTime.Now;
-        gamedata.last_log_year  = (ushort)temp.Year;
+        DateTime        now = DateTime.Now;
+        gamedata.last_log_year  = (ushort)now.Year;
         // Month (1 to 12) and day (1 to 31) fit in a char. They are stored as character codes, not
         // as digits.
-        gamedata.last_log_month = (char)temp.Month;
-        gamedata.last_log_day   = (char)temp.Day;
+        gamedata.last_log_month = (char)now.Month;
+        gamedata.last_log_day   = (char)now.Day;
         SaveData();
     }
 

@@ -119,7 +119,7 @@ public class MainScriptWrapper : MonoBehaviour
     public void Update()
     {
         // Scaled delta time is used, so the timer stops while timeScale is 0 during pause.
-        gameplay_timer += 1.0f * Time.deltaTime;
+        gameplay_timer += Time.deltaTime;
 
         current_score.text = (MainCamera.GetComponent<GlobalScript>().score()).ToString("0").PadLeft(8, '0');
 
@@ -210,11 +210,10 @@ public class MainScriptWrapper : MonoBehaviour
     {
         if (state && !savegame.GetComponent<SaveObj>().savegame.IsAchievementUnlocked(achv_mask))
         {
-            float temp = Random.Range(0.1f, 1.0f);
             // The delay in seconds is (low + max*t) * 0.169, with t in 0.1..1. For BSOD (10, 90)
             // that is about 3.2 to 16.9 s.
-            float RANDOM = low + (max * temp);
-            Invoke(func, RANDOM * tenth_time_unit);
+            float delay = low + (max * Random.Range(0.1f, 1.0f));
+            Invoke(func, delay * tenth_time_unit);
         }
     }
 

@@ -54,7 +54,7 @@ public class death_menu : MonoBehaviour
     public void ActivateDeathMenu()
     {
         // Time of death, used by the away-from-keyboard check on whatever option is later chosen.
-        dt_stop = new DateTime(DateTime.Now.Ticks);
+        dt_stop = DateTime.Now;
 
         foreach (Achievement b in AchievementCollection.achievement)
         {

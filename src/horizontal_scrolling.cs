@@ -29,7 +29,7 @@ public class horizontal_scrolling : MonoBehaviour
         {
             timer = 0.0f;
         }
-        timer += 1.0f * Time.deltaTime;
+        timer += Time.deltaTime;
         
         if (MainCamera.GetComponent<GlobalScript>().close_fun_used == true)
         {
