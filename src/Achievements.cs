@@ -33,7 +33,7 @@ public class Achievements : MonoBehaviour
     
     public Text number_of_unlocked_achv;
     private int page_number;
-    private int achievement_number;
+    private int number_of_pages;
 
     private GameObject savegame;
 
@@ -52,7 +52,7 @@ public class Achievements : MonoBehaviour
     {
         page_number = 1;
         // Rounded up, so a last page that is not full still gets its own page
-        achievement_number = (AchievementCollection.achievement.Length + 5) / 6;
+        number_of_pages = (AchievementCollection.achievement.Length + 5) / 6;
 
         // access the list of achievemetns and for every page set all 6 cards availabe achievements
         ListAchievementsForCurrentPage();
@@ -68,7 +68,7 @@ public class Achievements : MonoBehaviour
 
     void SetPageShow()
     {
-        page_show.text = page_number.ToString() + "  -  " + achievement_number.ToString();
+        page_show.text = page_number.ToString() + "  -  " + number_of_pages.ToString();
     }
 
     public void UpdateTextUnlockedAchievements() {
@@ -94,8 +94,8 @@ public class Achievements : MonoBehaviour
         FindObjectOfType<AudioManager>().Play("button");
         page_number -= 1;
 
-        // Wraps from the first page to the last, keeping page_number within 1..achievement_number.
-        if (page_number < 1) { page_number = achievement_number; }
+        // Wraps from the first page to the last, keeping page_number within 1..number_of_pages.
+        if (page_number < 1) { page_number = number_of_pages; }
         ListAchievementsForCurrentPage();
     }
 
@@ -104,7 +104,7 @@ public class Achievements : MonoBehaviour
         FindObjectOfType<AudioManager>().Play("button");
         page_number += 1;
         // Wraps from the last page back to the first.
-        if (page_number > achievement_number) { page_number = 1; }
+        if (page_number > number_of_pages) { page_number = 1; }
         ListAchievementsForCurrentPage();
     }
 

@@ -95,9 +95,9 @@ public class MainScriptWrapper : MonoBehaviour
         // First three background buildings
         for (int i = 0; i < 3; i++)
         {
-            int RANDOM = Random.Range(0, building.Length);
+            int index = Random.Range(0, building.Length);
             // Three buildings are placed 10 units apart, starting at x = -6, so at -6, 4 and 14.
-            init_buildings.Add (Instantiate(building[RANDOM], new Vector3(x_pos, 0.575f, 0), transform.rotation));
+            init_buildings.Add (Instantiate(building[index], new Vector3(x_pos, 0.575f, 0), transform.rotation));
 
             x_pos += 10.0f;
         }

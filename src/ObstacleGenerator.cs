@@ -29,13 +29,13 @@ public class ObstacleGenerator : MonoBehaviour {
     {
         // Scaling the range by 151 and then dividing by 150 spreads indices over 0..count-2, and
         // the top index is reached only on the highest rolls.
-        int RANDOM = Random.Range(0, ((obstacleListLength-1) * 151)) / 150;
+        int index = Random.Range(0, ((obstacleListLength-1) * 151)) / 150;
 
         if (!MainCamera.GetComponent<GlobalScript>().close_fun_used && (MainCamera.GetComponent<GlobalScript>().gameplay_timer() > 2.0f))
         {            
             instanciranePrepreke.Add(
-            Instantiate(prepreke[RANDOM], new Vector3(11,
-                                                prepreke[RANDOM].GetComponent<BoxCollider2D>().size.y / 2 - 3.85f, 0), transform.rotation)
+            Instantiate(prepreke[index], new Vector3(11,
+                                                prepreke[index].GetComponent<BoxCollider2D>().size.y / 2 - 3.85f, 0), transform.rotation)
             );
 
             if (savegame.GetComponent<SaveObj>().savegame.IsAchievementUnlocked(IndieAchievement.FirstTrashcan) == false)

@@ -14,7 +14,7 @@ public class jump : MonoBehaviour
     private float speed;
     private float acc;
     private float diff;
-    private float deltaTime;
+    private float lift_time;
 
     private bool isJumping;
     public bool IsJumping
@@ -58,7 +58,7 @@ public class jump : MonoBehaviour
 
     private void init_lift_variables()
     {
-        deltaTime = 0.0f;
+        lift_time = 0.0f;
 
         acc = init_acc;
         anim.SetBool("isFalling", false);
@@ -69,7 +69,7 @@ public class jump : MonoBehaviour
     }
     private void Lift()
     {
-        deltaTime += Time.deltaTime;
+        lift_time += Time.deltaTime;
         
         if (MainCamera.GetComponent<GlobalScript>().close_fun_used == true)
         {
@@ -77,7 +77,7 @@ public class jump : MonoBehaviour
         }
 
         // Lift decays slowly for 0.1 s, then fast; speed is multiplied by acc every physics step.
-        if (deltaTime < 0.1f)
+        if (lift_time < 0.1f)
         {
             acc = init_acc * 0.995f;
         }
@@ -165,7 +165,7 @@ public class jump : MonoBehaviour
             jump_state_number++;
         }
         
-        deltaTime = 0.0f;
+        lift_time = 0.0f;
         acc = init_acc;
         anim.SetBool("isFalling", false);
         going_up = IsJumping = true;

@@ -31,8 +31,8 @@ public class stars_parallax : MonoBehaviour
     }
     void Normal()
     {
-        direct_1 = normalize(direct_1);
-        direct_2 = normalize(direct_2);
+        direct_1 = opposite(direct_1);
+        direct_2 = opposite(direct_2);
         stars_1.transform.Translate(direct_1 * 0.03f);
         stars_2.transform.Translate(direct_2 * 0.02f);
         Invoke("Parallax", 0.33f);
@@ -41,7 +41,7 @@ public class stars_parallax : MonoBehaviour
     /// Returns the opposite direction. Anything other than the four axis vectors is returned
     /// unchanged.
     /// </summary>
-    Vector3 normalize(Vector3 vec)
+    Vector3 opposite(Vector3 vec)
     {
         if (vec == Vector3.up)
         {

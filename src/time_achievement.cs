@@ -86,13 +86,13 @@ public class time_achievement : MonoBehaviour
     DateTime SetDateTime(double hour, double minute)
     {
         // rounding the previous time
-        DateTime dt_low = DateTime.Today;
+        DateTime dt = DateTime.Today;
         // adding asserment of time
-        dt_low = dt_low.AddHours(hour);
+        dt = dt.AddHours(hour);
         // This builds a time on today's local date. For example, (16, 20) gives today at 16:20, so
         // a window that crosses midnight can't be expressed.
-        dt_low = dt_low.AddMinutes(minute);
-        return dt_low;
+        dt = dt.AddMinutes(minute);
+        return dt;
     }
 
     // Method which is invoked for wweed achievement
