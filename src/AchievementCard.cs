@@ -31,7 +31,7 @@ public class AchievementCard : MonoBehaviour
         achievement = new Achievement(achv);
         title.text = achv.title();
         description.text = achv.description();
-        icon = (GameObject.Find("AchievementHandler")).GetComponent<AchievementHandler>().icon(achv.title(), icon);
+        icon = GameObject.Find("AchievementHandler").GetComponent<AchievementHandler>().icon(achv.title(), icon);
     }
 
     public void CloseCard()

@@ -69,7 +69,7 @@ public class MainScriptWrapper : MonoBehaviour
         last_score = 0;
 
         // This disables ring[0] through ring[2], so the ring array needs at least 3 entries.
-        for (int i = 3; i > 0; i--) ring[3-i].SetActive(false);
+        for (int i = 0; i < 3; i++) ring[i].SetActive(false);
 
         achv_high_score 
             = AchievementHandler.GetComponent<AchievementHandler>().SetIncrementalAchievement
