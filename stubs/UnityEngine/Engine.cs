@@ -73,7 +73,6 @@ namespace UnityEngine.Host
         {
             QueueLoad(name, false, false);
             ProcessLoads();
-            DestroyDue();
         }
 
         /// <summary>Takes a prefab out of the scene: it is neither found, updated nor woken.</summary>
@@ -230,7 +229,6 @@ namespace UnityEngine.Host
 
             DestroyDue();
             ProcessLoads();
-            DestroyDue();
         }
 
         /// <summary>Carries out the destroys whose delay has run out, such as one made in an Awake.</summary>
@@ -511,6 +509,8 @@ namespace UnityEngine.Host
                 created.Clear();
                 load.operation.isDone = true;
             }
+            // A loaded scene's Awakes may destroy objects, such as a second singleton; they go now.
+            DestroyDue();
         }
 
         internal static T Clone<T>(T original, Vector3? position) where T : Object
