@@ -54,12 +54,15 @@ public sealed class Game : IDisposable
         Wait(2);
     }
 
-    /// <summary>From the menu's Play into the first fraction of a second of a run.</summary>
+    /// <summary>From the menu's Play into the first fraction of a second of a run. The run's rare
+    /// clock-seeded deaths are called off, so a test's run ends only where the test ends it.</summary>
     public void Play()
     {
         Menu();
         Click("Play");
         Wait(2.5f);
+        Camera<MainScriptWrapper>().CancelInvoke("ActivateBlueScreenOfDeath");
+        Camera<MainScriptWrapper>().CancelInvoke("ActivateRandomDeath");
     }
 
     /// <summary>A second start of the program on the same save folder.</summary>

@@ -28,7 +28,7 @@ public class GameplayTests
 
     static GameObject FirstObstacle()
     {
-        return GameObject.Find("Trashcan(Clone)") ?? GameObject.Find("Barrier(Clone)");
+        return GameObject.Find("Trashcan(Clone)") ?? GameObject.Find("Barrier(Clone)") ?? GameObject.Find("Cake(Clone)");
     }
 
     [Fact]
