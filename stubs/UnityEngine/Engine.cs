@@ -508,9 +508,9 @@ namespace UnityEngine.Host
                     Wake(go);
                 created.Clear();
                 load.operation.isDone = true;
+                // The scene's Awakes may destroy objects, such as a second singleton; they go now.
+                DestroyDue();
             }
-            // A loaded scene's Awakes may destroy objects, such as a second singleton; they go now.
-            DestroyDue();
         }
 
         internal static T Clone<T>(T original, Vector3? position) where T : Object
