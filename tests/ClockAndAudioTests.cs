@@ -5,41 +5,18 @@ using Xunit;
 
 public class ClockAndAudioTests
 {
-    /// <summary>Runs the game in a fixed-offset time zone whose local hour is the one given.</summary>
-    static void AtLocalHour(int hour, Action run)
-    {
-        string saved = Environment.GetEnvironmentVariable("TZ");
-        int offset = ((hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
-        if (offset > 14)
-            offset -= 24;
-        Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset));
-        TimeZoneInfo.ClearCachedData();
-        try
-        {
-            Assert.Equal(hour, DateTime.Now.Hour);
-            run();
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("TZ", saved);
-            TimeZoneInfo.ClearCachedData();
-        }
-    }
-
     [Fact]
     public void TimeOfDayMedalsAreAwardedInsideTheirWindowOrScheduledForIt()
     {
-        AtLocalHour(6, () =>
+        using (var game = new Game(6))
         {
-            using var game = new Game();
             game.Start();
             game.Wait(0.1f);
             Assert.True(game.Has(BasicAchievement.PlayInMorning));
             Assert.False(game.Has(BasicAchievement.PlayAtNight));
-        });
-        AtLocalHour(21, () =>
+        }
+        using (var game = new Game(21))
         {
-            using var game = new Game();
             game.Start();
             game.Wait(0.1f);
             Assert.False(game.Has(BasicAchievement.PlayAtNight));
@@ -51,7 +28,7 @@ public class ClockAndAudioTests
             Assert.True(game.Has(BasicAchievement.PlayAtNight));
             Assert.False(game.Has(BasicAchievement.PlayInMorning));
             Assert.False(game.Has(BasicAchievement.PlayAt_0420_PM));
-        });
+        }
     }
 
     [Fact]

@@ -9,7 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The example's game in a fresh engine, with its own temporary save folder and captured output.
+/// The example's game in a fresh engine, with its own temporary save folder and captured output,
+/// run at a fixed local hour: noon unless the test gives its own, so the time-of-day medals are
+/// earned only where a test asks for them.
 /// </summary>
 public sealed class Game : IDisposable
 {
@@ -17,9 +19,11 @@ public sealed class Game : IDisposable
     readonly StringWriter output = new StringWriter();
     readonly StringWriter errors = new StringWriter();
     static readonly TextWriter standard_error = Console.Error;
+    readonly string zone = Environment.GetEnvironmentVariable("TZ");
 
-    public Game()
+    public Game(int hour = 12)
     {
+        SetLocalHour(hour);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         Environment.SetEnvironmentVariable("UNITY_APP_VERSION", null);
         Engine.Reset();
@@ -33,6 +37,19 @@ public sealed class Game : IDisposable
         Engine.Out = Console.Out;
         Console.SetError(standard_error);
         Directory.Delete(folder, true);
+        Environment.SetEnvironmentVariable("TZ", zone);
+        TimeZoneInfo.ClearCachedData();
+    }
+
+    /// <summary>Moves the process to the fixed-offset time zone whose local hour is the one given.</summary>
+    static void SetLocalHour(int hour)
+    {
+        int offset = ((hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
+        if (offset > 14)
+            offset -= 24;
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset));
+        TimeZoneInfo.ClearCachedData();
+        Assert.Equal(hour, DateTime.Now.Hour);
     }
 
     /// <summary>Changes the save file before the game reads it.</summary>
